@@ -153,8 +153,8 @@ namespace leNorvilioGameReloaded
                     heightData[x, y] = heightMap2[x + y * mapWidth].R;
                     // This normalizes red values to 0..ElevationStrength. For example, with values
                     // from 10 to 210 and strength 12, a value of 110 becomes 100/200*12 = 6. A
-                    // flat map divides 0 by 0 and gives NaN.
-                    heightData[x, y] = (heightData[x, y] - max) / (min - max) * ElevationStrength;
+                    // flat map has no range and is height 0.
+                    heightData[x, y] = min == max ? 0 : (heightData[x, y] - max) / (min - max) * ElevationStrength;
                 }
             }
         }
@@ -236,14 +236,17 @@ namespace leNorvilioGameReloaded
                 }
             }
 
-            // Calculate normals.
-            for (int x = 1; x < mapWidth - 1; x++)
+            // Calculate normals. A neighbour off the map is taken as the vertex itself.
+            for (int x = 0; x < mapWidth; x++)
             {
-                for (int y = 1; y < mapHeight - 1; y++)
+                for (int y = 0; y < mapHeight; y++)
                 {
+                    int left = Math.Max(x - 1, 0), right = Math.Min(x + 1, mapWidth - 1);
+                    int down = Math.Max(y - 1, 0), up = Math.Min(y + 1, mapHeight - 1);
+
                     // Temporary vectors.
-                    Vector3 vectorA = new Vector3((terrain[x - 1 + y * mapWidth].Position.Z - terrain[x + 1 + y * mapWidth].Position.Z) / 2, 0, 1);
-                    Vector3 vectorB = new Vector3(0, (terrain[x + (y - 1) * mapWidth].Position.Z - terrain[x + (y + 1) * mapWidth].Position.Z) / 2, 1);
+                    Vector3 vectorA = new Vector3((terrain[left + y * mapWidth].Position.Z - terrain[right + y * mapWidth].Position.Z) / 2, 0, 1);
+                    Vector3 vectorB = new Vector3(0, (terrain[x + down * mapWidth].Position.Z - terrain[x + up * mapWidth].Position.Z) / 2, 1);
 
                     terrain[x + y * mapWidth].Normal = vectorA + vectorB;
                     terrain[x + y * mapWidth].Normal.Normalize();
@@ -278,11 +281,10 @@ namespace leNorvilioGameReloaded
 
         public bool IsAboveTerrain(float posX, float posY)
         {
-            // The bounds are inclusive up to mapWidth and mapHeight, one past the last texel
-            // index.
-            if (posX > mapWidth) { return false; }
+            // The bounds are inclusive up to the last vertex, at mapWidth - 1 and mapHeight - 1.
+            if (posX > mapWidth - 1) { return false; }
             else if (posX < 0) { return false; }
-            else if (posY > mapHeight) { return false; }
+            else if (posY > mapHeight - 1) { return false; }
             else if (posY < 0) { return false; }
             else { return true; }
         }
@@ -297,8 +299,7 @@ namespace leNorvilioGameReloaded
             if (posInTileY > mapHeight - 2) posInTileY = mapHeight - 2;
             else if (posInTileY < 0) posInTileY = 0;
 
-            // This returns the normal of the cell's lower corner without interpolation. At the
-            // edges it is the zero border normal.
+            // This returns the normal of the cell's lower corner without interpolation.
             return TerrainNormals[posInTileX + posInTileY * mapWidth];
         }
 
