@@ -56,7 +56,7 @@ namespace leNorvilioGameReloaded
             {
                 foreach (Effect currentEffect in mesh.Effects)
                 {
-                    currentEffect.CurrentTechnique = effect.Techniques["Textured"];
+                    currentEffect.CurrentTechnique = currentEffect.Techniques["Textured"];
 
                     // The dome is scaled by 750 and centred 200 below the camera, so it moves with
                     // the viewer and never comes closer. The 750 scale keeps it inside the 10000

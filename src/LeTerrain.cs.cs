@@ -67,6 +67,7 @@ namespace leNorvilioGameReloaded
         private Vector3[] TerrainNormals;
 
         private VertexBuffer terrainVertexBuffer;
+        private VertexDeclaration terrainVertexDeclaration;
 
         // Default shader for terrain rendering.
         private Effect effect;
@@ -81,6 +82,7 @@ namespace leNorvilioGameReloaded
             content = inContent;
 
             effect = content.Load<Effect>("./Content/Data/Effects/LeNorvilioTerrain");
+            terrainVertexDeclaration = new VertexDeclaration(device, VertexMultitextured.VertexElements);
         }
 
         /// <summary>
@@ -306,8 +308,7 @@ namespace leNorvilioGameReloaded
         public override void Draw(GameTime gameTime, ref Matrix ViewMatrix, ref Matrix ProjectionMatrix, LeCamera camera)
         {       
             Device.Vertices[0].SetSource(terrainVertexBuffer, 0, VertexMultitextured.SizeInBytes);
-            // A new VertexDeclaration is created on every draw call.
-            Device.VertexDeclaration = new VertexDeclaration(Device, VertexMultitextured.VertexElements);
+            Device.VertexDeclaration = terrainVertexDeclaration;
             
             // Store camera frustum, for culling quadtree nodes in the next phase.
             cameraFrustum = new BoundingFrustum(ViewMatrix * ProjectionMatrix);

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace leNorvilioGameReloaded.Tests
@@ -69,13 +70,21 @@ namespace leNorvilioGameReloaded.Tests
                 base.LoadContent();
                 leComponents.Find(component => component is LeTerrain).SetAutoDraw(false);
             }
+
+            public LeComponent Sky => leComponents[0];
         }
 
         [Fact]
         public void WithTerrainAutoDrawClearedOnlyTheSkyDomeIsDrawn()
         {
+            GameWithoutTerrainDraw game = new GameWithoutTerrainDraw();
             // The placeholder dome is one quad, drawn through the sky effect's one pass.
-            Assert.Equal(new[] { (1, 2) }, Helpers.Run(new GameWithoutTerrainDraw(), "\n"));
+            Assert.Equal(new[] { (1, 2) }, Helpers.Run(game, "\n"));
+
+            // Each clone draws with its own Textured technique, not the original effect's.
+            LeComponent sky = game.Sky;
+            Model dome = (Model)sky.GetType().GetField("skyDome", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sky);
+            Assert.All(dome.Meshes[0].Effects, effect => Assert.Same(effect.Techniques["Textured"], effect.CurrentTechnique));
         }
     }
 }
