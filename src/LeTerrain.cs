@@ -113,19 +113,18 @@ namespace leNorvilioGameReloaded
         /// </summary>
         public void LoadHeight()
         {
-            // These hold opposite starting values. The variable named max ends up as the lowest
-            // height and min as the highest, and the formula below relies on that.
-            float max = 1000;
-            float min = 0;
+            // Lowest and highest red values, starting from the opposite ends.
+            float min = 1000;
+            float max = 0;
 
             // Store map width and height.
             mapWidth = heightMap.Width;
             mapHeight = heightMap.Height;
 
             // Create array in the same size as textures and map each texels value.
-            Color[] heightMap2 = new Color[mapWidth * mapHeight];
+            Color[] heightMapColors = new Color[mapWidth * mapHeight];
             // GetData requires the array length to equal the texel count, which is width * height.
-            heightMap.GetData<Color>(heightMap2);
+            heightMap.GetData<Color>(heightMapColors);
 
             // Initialise the terrain's height array.
             heightData = new float[mapWidth, mapHeight];
@@ -139,11 +138,11 @@ namespace leNorvilioGameReloaded
             {
                 for (int y = 0; y < MapHeight; y++)
                 {
-                    heightData[x, y] = heightMap2[x + y * MapWidth].R;
+                    heightData[x, y] = heightMapColors[x + y * MapWidth].R;
 
                     // MIN and MAX.
-                    if (heightData[x, y] < max) max = HeightData[x, y];
-                    if (heightData[x, y] > min) min = HeightData[x, y];
+                    if (heightData[x, y] < min) min = HeightData[x, y];
+                    if (heightData[x, y] > max) max = HeightData[x, y];
                 }
             }
 
@@ -152,11 +151,10 @@ namespace leNorvilioGameReloaded
             {
                 for (int y = 0; y < mapHeight; y++)
                 {
-                    heightData[x, y] = heightMap2[x + y * mapWidth].R;
                     // This normalizes red values to 0..ElevationStrength. For example, with values
                     // from 10 to 210 and strength 12, a value of 110 becomes 100/200*12 = 6. A
                     // flat map has no range and is height 0.
-                    heightData[x, y] = min == max ? 0 : (heightData[x, y] - max) / (min - max) * ElevationStrength;
+                    heightData[x, y] = min == max ? 0 : (heightData[x, y] - min) / (max - min) * ElevationStrength;
                 }
             }
         }
