@@ -40,7 +40,7 @@ namespace leNorvilioGameReloaded
         }
 
         // Aspect ratio, usually width/height of screen.
-        private float aspectRatio = 1.3333334f;
+        private float aspectRatio = 4f / 3f;
         public float AspectRatio
         {
             get { return aspectRatio; }

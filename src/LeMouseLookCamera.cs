@@ -29,8 +29,8 @@ namespace leNorvilioGameReloaded
 
             // The centre is taken once at construction, so a later window resize leaves the
             // recentring point where it was.
-            centerX = base.Game.Window.ClientBounds.Width / 2;
-            centerY = base.Game.Window.ClientBounds.Height / 2;
+            centerX = Game.Window.ClientBounds.Width / 2;
+            centerY = Game.Window.ClientBounds.Height / 2;
 
             // Center mouse.
             Mouse.SetPosition(centerX, centerY);
